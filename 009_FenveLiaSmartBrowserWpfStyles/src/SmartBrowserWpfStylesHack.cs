@@ -1,0 +1,18 @@
+using FenveLia.Wpf.Preload;
+
+namespace FenveLia.SmartBrowser.Wpf.Styles
+{
+    public class SmartBrowserWpfStylesHack
+    {
+        public SmartBrowserWpfStylesHack()
+        {
+            Preloader.Load();
+        }
+
+        public static void Load()
+        {
+            // The instance is discarded; only the constructor's Preloader.Load call matters.
+            new SmartBrowserWpfStylesHack();
+        }
+    }
+}

@@ -1,0 +1,21 @@
+namespace FenveLia.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers {
+    /// <summary>
+    /// One view row pairing an element's current mark with its proposed mark.
+    /// </summary>
+    public class SortMarkViewItem {
+        public string CurrentMark { get; set; }
+
+        public string NewMark { get; set; }
+        public string SortMarkId { get; set; }
+        public string LastSortMarkId { get; set; }
+        public string CalculatedSortMarkId { get; set; }
+        public string LastCalculatedSortMarkId { get; set; }
+
+        /// <summary>
+        /// Null properties appear as empty text here; the calculated ids are labelled as indexes.
+        /// </summary>
+        public override string ToString() {
+            return $"CurrentMark : {CurrentMark}, New Mark : {NewMark}, Sort Mark Id : {SortMarkId}, Last Sort Mark Id : {LastSortMarkId}, Calculated Index : {CalculatedSortMarkId}, Last Calculated Index : {LastCalculatedSortMarkId}";
+        }
+    }
+}
