@@ -18,7 +18,6 @@ using FenveLia.ElementExtentions;
 using FenveLia.ElementUtils;
 using FenveLia.Repository.Repositories.Interfaces;
 using FenveLia.Revit.SmartBrowser;
-using FenveLia.Revit.SmartBrowser.CgTraderWeb;
 using FenveLia.Revit.SmartBrowser.LoggerUtilities;
 using FenveLia.Revit.SmartBrowser.ModifyManager;
 using FenveLia.Revit.SmartBrowser.ParameterUtils;
@@ -29,7 +28,6 @@ using FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering.SortMarkConfigurat
 using FenveLia.SmartBrowser.Common;
 using FenveLia.SmartBrowser.Common.DTO;
 using FenveLia.SmartBrowser.DAL;
-using FenveLia.SmartBrowser.DAL.ExtensionMethods;
 using FenveLia.SmartBrowser.DAL.FamilyManagers;
 using FenveLia.SmartBrowser.DAL.LibraryReaders.LibraryControllers;
 using FenveLia.SmartBrowser.DAL.Services;
