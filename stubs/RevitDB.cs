@@ -13,21 +13,18 @@ namespace Autodesk.Revit.DB
 {
     public enum StorageType { None, Integer, Double, String, ElementId }
 
-    public enum TransactionStatus { Uninitialized, Started, RolledBack, Committed, Pending, Error, Proceed }
+    public enum TransactionStatus { Uninitialized, Started, RolledBack, Committed }
 
     public enum BuiltInCategory : long
     {
         INVALID = -1,
         OST_Windows = -2000014,
-        OST_Doors = -2000023,
-        OST_Furniture = -2000080,
-        OST_GenericModel = -2000151
+        OST_Doors = -2000023
     }
 
     public enum BuiltInParameter : long
     {
-        INVALID = -1,
-        ALL_MODEL_MARK = -1001203
+        INVALID = -1
     }
 
     public class ElementId
@@ -117,23 +114,19 @@ namespace Autodesk.Revit.DB
 
         public bool HasValue => Value != null;
 
-        public bool Set(int value) => SetValue(StorageType.Integer, value);
-
-        public bool Set(string value) => SetValue(StorageType.String, value);
-
-        public int AsInteger() => Value is int i ? i : 0;
-
-        public string AsString() => Value as string;
-
-        private bool SetValue(StorageType storageType, object value)
+        public bool Set(int value)
         {
             if (IsReadOnly)
                 throw new InvalidOperationException("The parameter is read-only.");
-            if (StorageType != storageType)
+            if (StorageType != StorageType.Integer)
                 throw new ArgumentException("The parameter's storage type is " + StorageType + ".");
             Value = value;
             return true;
         }
+
+        public int AsInteger() => Value is int i ? i : 0;
+
+        public string AsString() => Value as string;
     }
 
     public class Element
@@ -178,15 +171,8 @@ namespace Autodesk.Revit.DB
         public Category FamilyCategory { get; set; }
     }
 
-    public class ElementSet : IEnumerable<Element>
+    public class ElementSet
     {
-        private readonly List<Element> _elements = new List<Element>();
-
-        public void Insert(Element element) => _elements.Add(element);
-
-        public IEnumerator<Element> GetEnumerator() => _elements.GetEnumerator();
-
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
     public class FilteredElementCollector
@@ -356,8 +342,6 @@ namespace Autodesk.Revit.DB
         public string PathName { get; }
 
         public string Title => Path.GetFileName(PathName);
-
-        public bool IsFamilyDocument => true;
 
         public FamilyManager FamilyManager { get; } = new FamilyManager();
 

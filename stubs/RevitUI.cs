@@ -93,9 +93,8 @@ namespace Autodesk.Revit.UI
 
     public class RibbonItem
     {
-        internal RibbonItem(PushButtonData data) { Name = data.Name; ItemText = data.Text; ClassName = data.ClassName; }
+        internal RibbonItem(PushButtonData data) { ItemText = data.Text; ClassName = data.ClassName; }
 
-        public string Name { get; }
         public string ItemText { get; }
         public string ClassName { get; }
     }

@@ -40,7 +40,7 @@ namespace FenveLia.SmartBrowser.Tests
             var doors = new CategoryNameAndId("Doors", -2000023);
 
             Assert.Equal(doors, new CategoryNameAndId("Türen", -2000023));
-            Assert.NotEqual(doors, new CategoryNameAndId("Doors", -2000014));
+            Assert.NotEqual(doors, new CategoryNameAndId("Doors", (long)BuiltInCategory.OST_Windows));
             Assert.False(doors.Equals(null));
             Assert.Single(new HashSet<CategoryNameAndId> { doors, new CategoryNameAndId("x", -2000023) });
         }

@@ -18,15 +18,16 @@ namespace FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering
     /// </summary>
     public class LibraryFamiliesRenumberer
     {
-        private readonly DocumentContainer _docH;
         private readonly IMessageDialogService _messageDialogService;
-        private readonly IProgressReportService _progressDialogService;
 
+        /// <summary>
+        /// The marks are calculated from the library's values alone, in one quick pass, so neither the
+        /// documents nor the progress window are used; messageDialogService tells the user when no type
+        /// is left.
+        /// </summary>
         public LibraryFamiliesRenumberer(DocumentContainer docH, IMessageDialogService messageDialogService, IProgressReportService progressDialogService)
         {
-            _docH = docH;
             _messageDialogService = messageDialogService;
-            _progressDialogService = progressDialogService;
         }
 
         public ElementRenumbererResult<ElementAndCalculatedNumber<oType>> RenumberElements(SBSortMarkConfiguration config, List<oFamily> families, List<IFilterBy<oType, ParameterData, object>> filters)
