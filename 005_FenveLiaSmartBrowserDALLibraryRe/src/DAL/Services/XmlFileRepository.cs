@@ -8,15 +8,15 @@ namespace FenveLia.SmartBrowser.DAL.Services
     /// </summary>
     public class XmlFileRepository<T> : IRepository<T> where T : new()
     {
+        private readonly string _fullPath;
+
         public XmlFileRepository(string fullPath)
         {
-            FullPath = fullPath;
+            _fullPath = fullPath;
         }
 
-        public string FullPath { get; }
+        public T Load() => (T)(ApplicationData.DeserializeXmlFromPath(typeof(T), _fullPath) ?? new T());
 
-        public T Load() => (T)(ApplicationData.DeserializeXmlFromPath(typeof(T), FullPath) ?? new T());
-
-        public void Save(T item) => ApplicationData.SerializeXmlWithPath(item, FullPath);
+        public void Save(T item) => ApplicationData.SerializeXmlWithPath(item, _fullPath);
     }
 }
