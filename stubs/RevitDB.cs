@@ -127,6 +127,8 @@ namespace Autodesk.Revit.DB
         public int AsInteger() => Value is int i ? i : 0;
 
         public string AsString() => Value as string;
+
+        public string AsValueString() => Value?.ToString();
     }
 
     public class Element
@@ -221,6 +223,9 @@ namespace Autodesk.Revit.DB
 
         public string AsString(FamilyParameter familyParameter) =>
             Values.TryGetValue(familyParameter.Definition.Name, out var value) ? value as string : null;
+
+        public string AsValueString(FamilyParameter familyParameter) =>
+            Values.TryGetValue(familyParameter.Definition.Name, out var value) ? value?.ToString() : null;
     }
 
     public class FamilyTypeSet : IEnumerable<FamilyType>
@@ -285,6 +290,9 @@ namespace Autodesk.Revit.DB
         public void Set(FamilyParameter familyParameter, int value) => SetValue(familyParameter, StorageType.Integer, value);
 
         public void Set(FamilyParameter familyParameter, string value) => SetValue(familyParameter, StorageType.String, value);
+
+        /// <summary>A value with units (a length, an area, ...) is kept as the display text it is given.</summary>
+        public void SetValueString(FamilyParameter familyParameter, string valueString) => SetValue(familyParameter, StorageType.Double, valueString);
 
         private void SetValue(FamilyParameter familyParameter, StorageType storageType, object value)
         {

@@ -16,6 +16,7 @@ using FenveLia.CommonControls.UI.Progress;
 using FenveLia.CommonControls.UI.RepositoriesUI.RepositoryManager.ViewModels;
 using FenveLia.Repository.Repositories.Interfaces;
 using FenveLia.Revit.SmartBrowser;
+using FenveLia.Revit.SmartBrowser.Commands;
 using FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering;
 using FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering.SortMarkConfiguration;
 using FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering.SortMarkConfiguration.Services;
@@ -25,6 +26,7 @@ using FenveLia.SmartBrowser.DAL.XmlLibraryReaders;
 using FenveLia.SmartBrowser.Models.FamilyLibrary;
 using FenveLia.SmartBrowser.Models.Services.FilterByProviders;
 using FenveLia.SmartBrowser.TypeCatalogUtilities;
+using FenveLia.Utilities.AppDomainUtils;
 using Prism.Events;
 using Xunit;
 
@@ -55,7 +57,7 @@ namespace FenveLia.SmartBrowser.Tests
             string folder = TestFiles.NewFolder();
             string plain = TestFiles.CreateFamily(folder, "Plain", ("A", 0, "20"), ("B", 0, "10"));
             string withCatalog = TestFiles.CreateFamily(folder, "Cat", ("Cat", 0, "30"));
-            File.WriteAllLines(Path.ChangeExtension(withCatalog, ".txt"), new[] { ",Mark##OTHER##,Width##OTHER##", "C1,0,5", "C2,0,40" });
+            File.WriteAllLines(Path.ChangeExtension(withCatalog, ".txt"), new[] { ",Width##OTHER##,Depth##LENGTH##MILLIMETERS,Mark##OTHER##", "C1,5,600,0", "C2,40,1200,0" });
 
             var libRepository = new FamiliesXmlLibraryRepositoryFactory().Create(folder);
             var lib = new Families { Family = { Analize(plain), Analize(withCatalog) } };
@@ -77,7 +79,8 @@ namespace FenveLia.SmartBrowser.Tests
             var doc = _docH.UiApp.Application.OpenDocumentFile(plain);
             var mark = doc.FamilyManager.get_Parameter("Mark");
             Assert.Equal(new int?[] { 3, 2 }, doc.FamilyManager.Types.Select(t => t.AsInteger(mark)).ToArray());
-            Assert.Equal(new[] { ",Mark##OTHER##,Width##OTHER##", "Cat,4,30", "C1,1,5", "C2,5,40" }, File.ReadAllLines(Path.ChangeExtension(withCatalog, ".txt")));
+            // The catalog keeps its columns and the cells of values with units; only the marks change.
+            Assert.Equal(new[] { ",Width##OTHER##,Depth##LENGTH##MILLIMETERS,Mark##OTHER##", "Cat,30,,4", "C1,5,600,1", "C2,40,1200,5" }, File.ReadAllLines(Path.ChangeExtension(withCatalog, ".txt")));
 
             update.Invoke(numberer, new object[] { libRepository, lib, result.RenumberedFamilies.Take(2).ToList() });
 
@@ -176,24 +179,47 @@ namespace FenveLia.SmartBrowser.Tests
         {
             string folder = TestFiles.NewFolder();
             string path = TestFiles.CreateFamily(folder, "Door", ("D1", 3, "80"));
-            File.WriteAllLines(Path.ChangeExtension(path, ".txt"), new[] { ",Width##OTHER##,Unknown##OTHER##", "D2,90,x" });
+            File.WriteAllLines(Path.ChangeExtension(path, ".txt"), new[] { ",Width##OTHER##,Unknown##OTHER##,Depth##LENGTH##MILLIMETERS", "D1,80,z,900 mm", "D2,90,x,1200 mm", "D3,95,y,600 mm" });
             File.WriteAllText(Path.Combine(folder, "Broken.rfa"), "not a family");
 
             var opened = new FamilyRfaDocumentProvider(_docH).Open(path);
             Assert.NotNull(opened.TypeCatalogInfo);
-            Assert.Equal(new[] { "D1", "D2" }, opened.Doc.FamilyManager.Types.Select(t => t.Name));
+            Assert.Equal(new[] { "D1", "D2", "D3" }, opened.Doc.FamilyManager.Types.Select(t => t.Name));
             Assert.False(string.IsNullOrEmpty(new FamilyRfaDocumentProvider(_docH).Open(Path.Combine(folder, "Broken.rfa")).ErrorMessage));
             Assert.Null(new FamilyRfaDocumentProvider(_docH).Open(TestFiles.CreateFamily(folder, "Plain")).TypeCatalogInfo);
 
             var family = Analize(path);
             Assert.Equal((-2000023L, "Doors", "Door"), (family.CategoryID, family.CategoryName, family.FamilyName));
             Assert.Equal(new[] { "Maker" }, family.FamilyParameters.Select(p => p.ParameterName));
-            Assert.Equal(new[] { "80", "90" }, family.Types.Select(t => t.GetParameterValue(Parameter(family.Types[0].Parameters, "Width"))));
-            Assert.Equal(new[] { "3", null }, family.Types.Select(t => t.GetParameterValue(Parameter(family.Types[0].Parameters, "Mark"))));
+            Assert.Equal(new[] { "80", "90", "95" }, family.Types.Select(t => t.GetParameterValue(Parameter(family.Types[0].Parameters, "Width"))));
+            Assert.Equal(new[] { "3", null, null }, family.Types.Select(t => t.GetParameterValue(Parameter(family.Types[0].Parameters, "Mark"))));
+
+            // Lengths come as their display text and sort in natural order.
+            var depth = Parameter(family.Types[0].Parameters, "Depth");
+            Assert.Equal(new[] { "900 mm", "1200 mm", "600 mm" }, family.Types.Select(t => t.GetParameterValue(depth)));
+            var config = new SBSortMarkConfiguration { MarkParameter = Parameter(family.Types[0].Parameters, "Mark"), SortParameters = { depth } };
+            Assert.Equal(new Dictionary<string, int> { ["Door/D3"] = 1, ["Door/D1"] = 2, ["Door/D2"] = 3 },
+                Marks(new LibraryFamiliesRenumberer(_docH, _messages, new ProgressReportService()).RenumberElements(config, new List<oFamily> { family }, null)));
 
             bool error = false;
             Assert.Null(new FamilyUtility(_docH.UiApp).AnalizeFamily(Path.Combine(folder, "Broken.rfa"), ref error, false, null, true, null, null));
             Assert.True(error);
+        }
+
+        [Fact]
+        public void SortMarkLibraryCommand_IndexesTheLibraryFolderOnItsFirstRun()
+        {
+            string folder = TestFiles.NewFolder();
+            TestFiles.CreateFamily(folder, "Door", ("D1", 1, "80"));
+            TestFiles.CreateFamily(Directory.CreateDirectory(Path.Combine(folder, "Windows")).FullName, "Window", ("W1", 2, "60"));
+            File.WriteAllText(Path.Combine(folder, "Broken.rfa"), "not a family");
+            ConfigAppDomain.SetComponentLibaryPath(folder);
+
+            // The category dialog that follows the index is WPF, which does not run here.
+            string message = null;
+            Record.Exception(() => new SortMarkLibraryCommand().Execute(new ExternalCommandData { Application = _docH.UiApp }, ref message, new ElementSet()));
+
+            Assert.Equal(new[] { "Door", "Window" }, new FamiliesXmlLibraryRepositoryFactory().Create(folder).Load().Family.Select(f => f.FamilyName).OrderBy(n => n));
         }
 
         [Fact]

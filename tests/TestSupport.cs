@@ -27,8 +27,8 @@ namespace FenveLia.SmartBrowser.Tests
         }
 
         /// <summary>
-        /// Saves a family file through the host stand-in: a Mark (integer) and Width (text) type
-        /// parameter, one type per (name, mark, width).
+        /// Saves a family file through the host stand-in: a Mark (integer), Width (text) and Depth (length,
+        /// no value) type parameter, one type per (name, mark, width).
         /// </summary>
         public static string CreateFamily(string folder, string name, params (string Type, int Mark, string Width)[] types)
         {
@@ -38,6 +38,7 @@ namespace FenveLia.SmartBrowser.Tests
             var fm = doc.FamilyManager;
             var mark = fm.AddParameter("Mark", StorageType.Integer, false);
             var width = fm.AddParameter("Width", StorageType.String, false);
+            fm.AddParameter("Depth", StorageType.Double, false);
             foreach (var t in types)
             {
                 fm.NewType(t.Type);

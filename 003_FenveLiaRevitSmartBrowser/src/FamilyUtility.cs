@@ -24,9 +24,9 @@ namespace FenveLia.Revit.SmartBrowser
 
         /// <summary>
         /// Builds the library entry of the family: its category, its own parameters and each type with
-        /// its parameter values. document is the family's open document, or null to open familyPath;
-        /// readTypeCatalog adds the types of a .txt catalog beside the file. On failure error is set and
-        /// null returned.
+        /// its parameter values (values with units as their display text). document is the family's open
+        /// document, or null to open familyPath; readTypeCatalog adds the types of a .txt catalog beside
+        /// the file. On failure error is set and null returned.
         /// </summary>
         public oFamily AnalizeFamily(string familyPath, ref bool error, bool keepDocumentOpen, Document document, bool readTypeCatalog, string pngPath, string dwfxPath)
         {
@@ -59,7 +59,8 @@ namespace FenveLia.Revit.SmartBrowser
                         BuiltInParam = p.Definition.BuiltInParameter,
                         IsFamilyParameter = true,
                         isReadOnly = p.IsReadOnly,
-                        Value = !p.HasValue ? null : p.StorageType == StorageType.Integer ? p.AsInteger().ToString() : p.AsString()
+                        Value = !p.HasValue ? null : p.StorageType == StorageType.Integer ? p.AsInteger().ToString()
+                            : p.StorageType == StorageType.String ? p.AsString() : p.AsValueString()
                     }).ToList()
                 };
 
@@ -80,7 +81,8 @@ namespace FenveLia.Revit.SmartBrowser
                             BuiltInParam = p.Definition.BuiltInParameter,
                             isReadOnly = p.IsReadOnly,
                             Formula = p.Formula,
-                            Value = p.StorageType == StorageType.Integer ? type.AsInteger(p)?.ToString() : type.AsString(p)
+                            Value = p.StorageType == StorageType.Integer ? type.AsInteger(p)?.ToString()
+                                : p.StorageType == StorageType.String ? type.AsString(p) : type.AsValueString(p)
                         }).ToList()
                     });
                 }

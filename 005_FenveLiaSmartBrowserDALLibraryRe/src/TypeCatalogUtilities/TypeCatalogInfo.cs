@@ -8,7 +8,7 @@ namespace FenveLia.SmartBrowser.TypeCatalogUtilities
 {
     /// <summary>
     /// A family's type catalog: the .txt file beside the family, whose first line names the type
-    /// parameters ("Name##OTHER##") after an empty cell, and whose other lines give a type name and its
+    /// parameters ("Name##OTHER##", "Depth##LENGTH##MILLIMETERS") after an empty cell, and whose other lines give a type name and its
     /// values.
     /// </summary>
     public class TypeCatalogInfo
@@ -33,11 +33,9 @@ namespace FenveLia.SmartBrowser.TypeCatalogUtilities
         /// </summary>
         public static TypeCatalogInfo Load(Document document, string catalogPath)
         {
-            var lines = File.ReadAllLines(catalogPath).Where(l => !string.IsNullOrWhiteSpace(l)).Select(Split).ToList();
+            var lines = ReadLines(catalogPath);
             var fm = document.FamilyManager;
-            var parameters = lines[0].Skip(1)
-                .Select(h => fm.get_Parameter(h.Split(new[] { ParameterTypeSeparator }, StringSplitOptions.None)[0]))
-                .ToList();
+            var parameters = ParametersOf(fm, lines[0]);
 
             foreach (var cells in lines.Skip(1))
             {
@@ -53,32 +51,42 @@ namespace FenveLia.SmartBrowser.TypeCatalogUtilities
                     {
                         fm.Set(parameter, cells[i + 1]);
                     }
+                    else if (parameter != null && parameter.StorageType != StorageType.Integer && cells[i + 1].Length > 0)
+                    {
+                        // Lengths, areas and other values with units are given as their display text.
+                        fm.SetValueString(parameter, cells[i + 1]);
+                    }
                 }
             }
             return new TypeCatalogInfo(document, catalogPath, lines);
         }
 
         /// <summary>
-        /// The catalog of the document's types and their type parameter values as they are now.
+        /// The catalog of the document's types and their integer and text type parameter values as they
+        /// are now. A catalog beside the family keeps its columns, and its other cells for the types it
+        /// has.
         /// </summary>
         public static TypeCatalogInfo GenerateTypeCatalog(Document document)
         {
             var fm = document.FamilyManager;
-            var parameters = fm.Parameters
+            string catalogPath = Path.ChangeExtension(document.PathName, ".txt");
+            var catalog = File.Exists(catalogPath) ? ReadLines(catalogPath) : null;
+            var header = catalog?[0] ?? new[] { string.Empty }.Concat(fm.Parameters
                 .Where(p => !p.IsInstance && (p.StorageType == StorageType.Integer || p.StorageType == StorageType.String))
-                .ToList();
+                .Select(p => p.Definition.Name + ParameterTypeSeparator + "OTHER" + ParameterTypeSeparator)).ToArray();
+            var parameters = ParametersOf(fm, header);
 
-            var lines = new List<string[]>
-            {
-                new[] { string.Empty }.Concat(parameters.Select(p => p.Definition.Name + ParameterTypeSeparator + "OTHER" + ParameterTypeSeparator)).ToArray()
-            };
+            var lines = new List<string[]> { header };
             foreach (FamilyType type in fm.Types)
             {
+                var catalogCells = catalog?.Skip(1).FirstOrDefault(cells => cells[0] == type.Name) ?? new string[0];
                 lines.Add(new[] { type.Name }
-                    .Concat(parameters.Select(p => p.StorageType == StorageType.Integer ? type.AsInteger(p)?.ToString() : type.AsString(p)))
+                    .Concat(parameters.Select((p, i) => p?.StorageType == StorageType.Integer ? type.AsInteger(p)?.ToString()
+                        : p?.StorageType == StorageType.String ? type.AsString(p)
+                        : i + 1 < catalogCells.Length ? catalogCells[i + 1] : string.Empty))
                     .ToArray());
             }
-            return new TypeCatalogInfo(document, Path.ChangeExtension(document.PathName, ".txt"), lines);
+            return new TypeCatalogInfo(document, catalogPath, lines);
         }
 
         /// <summary>
@@ -112,6 +120,15 @@ namespace FenveLia.SmartBrowser.TypeCatalogUtilities
                 return false;
             }
         }
+
+        private static List<string[]> ReadLines(string catalogPath) =>
+            File.ReadAllLines(catalogPath).Where(l => !string.IsNullOrWhiteSpace(l)).Select(Split).ToList();
+
+        /// <summary>
+        /// The family parameter of each header cell after the first, or null where the family has none.
+        /// </summary>
+        private static List<FamilyParameter> ParametersOf(FamilyManager fm, string[] header) =>
+            header.Skip(1).Select(h => fm.get_Parameter(h.Split(new[] { ParameterTypeSeparator }, StringSplitOptions.None)[0])).ToList();
 
         private static string[] Split(string line) => line.Split(',').Select(c => c.Trim().Trim('"')).ToArray();
     }
