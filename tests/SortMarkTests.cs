@@ -9,6 +9,7 @@ using Ac.Revit.Menu.Helpers;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
+using FenveLia.Common.DTO;
 using FenveLia.Common.Excecutors;
 using FenveLia.Common.Filtering.Interfaces;
 using FenveLia.Common.Model;
@@ -20,6 +21,7 @@ using FenveLia.Revit.SmartBrowser.Commands;
 using FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering;
 using FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering.SortMarkConfiguration;
 using FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering.SortMarkConfiguration.Services;
+using FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering.SortMarkConfiguration.ViewModels;
 using FenveLia.SmartBrowser.DAL.FamilyManagers;
 using FenveLia.SmartBrowser.DAL.LibraryReaders.LibraryControllers;
 using FenveLia.SmartBrowser.DAL.XmlLibraryReaders;
@@ -152,6 +154,29 @@ namespace FenveLia.SmartBrowser.Tests
             Assert.Equal("by mark", SBSortMarkConfiguration.ConstructRepositoryManager(category, aggregator, mark).SelectedItem.Name);
             Assert.Equal("by mark", SBSortMarkConfiguration.ConstructRepositoryManager(category, aggregator, AdditionalCalculatedParameterDataUtils.ConstructByConfigurationParameterData()).SelectedItem.Name);
             Assert.Equal("without mark", SBSortMarkConfiguration.ConstructRepositoryManager(category, aggregator, new ParameterData { ParameterGUID = "other" }).SelectedItem.Name);
+        }
+
+        [Fact]
+        public async Task SortMarkMainViewModel_KeepsTheSavedSortOrderAndPutsLaterTicksAfterIt()
+        {
+            string category = "OST_Test" + Guid.NewGuid().ToString("N");
+            var (mark, width, depth, height) = (new ParameterData { ParameterGUID = "type:Mark", ParameterName = "Mark" }, new ParameterData { ParameterGUID = "type:Width", ParameterName = "Width" },
+                new ParameterData { ParameterGUID = "type:Depth", ParameterName = "Depth" }, new ParameterData { ParameterGUID = "type:Height", ParameterName = "Height" });
+            var aggregator = new EventAggregator();
+            var manager = SBSortMarkConfiguration.ConstructRepositoryManager(category, aggregator, mark);
+            manager.Add(new SBSortMarkConfiguration { Name = "saved", MarkParameter = mark, SortParameters = { depth, mark, width } });
+            var displays = new[] { mark, width, depth, height }.Select(p => new DisplayModel<ParameterData>(p.ParameterGUID, p.ParameterName, p)).ToList();
+            var viewModel = new SortMarkMainViewModel(_docH, manager, aggregator, new CategoryNameAndId("Doors", -2000023), mark, displays,
+                new List<DisplayModel<NumberingPart<ParameterData>>>(), new SortMarkWriteToParameterProvider(displays), new List<IFilterBy<oType, ParameterData, object>>());
+            bool? closed = null;
+            viewModel.Close += result => closed = result;
+
+            viewModel.SortParameters[3].IsChecked = true;
+            viewModel.SortParameters[0].IsChecked = false;
+            viewModel.OkCommand.Execute(null);
+
+            Assert.True(closed);
+            Assert.Equal(new[] { "Depth", "Width", "Height" }, (await SBSortMarkConfiguration.GetAllConfigurations(category)).Single().SortParameters.Select(p => p.ParameterName));
         }
 
         [Fact]

@@ -23,6 +23,7 @@ namespace FenveLia.ProgressBar
             _text.Text = text;
             _comment.Text = string.Empty;
             _bar.Visible = showProgressBar;
+            _cancel.Visible = false;
             _form.Show();
             Application.DoEvents();
         }

@@ -15,7 +15,7 @@ using Prism.Events;
 namespace FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering.SortMarkConfiguration.ViewModels
 {
     /// <summary>
-    /// The sort-mark dialog: the user picks or adds a configuration and sets its sort parameters,
+    /// The sort-mark dialog: the user picks or adds a configuration and sets its sort parameters (in order),
     /// numbering parts, mark parameter and start number, and the filter values of this run. OK saves the
     /// configurations and closes with true.
     /// </summary>
@@ -44,6 +44,7 @@ namespace FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering.SortMarkConfig
 
             CategoryName = categoryNameAndId?.Name;
             SortParameters = availableToSortParameters.Select(p => new CheckableItem<ParameterData>(p)).ToList();
+            SortParameters.ForEach(item => item.PropertyChanged += (s, e) => KeepSortOrder(item));
             NumberingParts = availableNumberingParts.Select(p => new CheckableItem<NumberingPart<ParameterData>>(p)).ToList();
             TypeFilters = typeFilters;
 
@@ -77,6 +78,11 @@ namespace FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering.SortMarkConfig
         }
 
         public List<CheckableItem<ParameterData>> SortParameters { get; }
+
+        /// <summary>
+        /// The checked sort parameters in the order in which they were ticked: the order of sorting.
+        /// </summary>
+        public ObservableCollection<CheckableItem<ParameterData>> SortOrder { get; } = new ObservableCollection<CheckableItem<ParameterData>>();
 
         public List<CheckableItem<NumberingPart<ParameterData>>> NumberingParts { get; }
 
@@ -121,9 +127,14 @@ namespace FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering.SortMarkConfig
         private void ShowCurrentConfig()
         {
             var config = CurrentConfig;
-            foreach (var item in SortParameters)
+            SortParameters.ForEach(item => item.IsChecked = false);
+            foreach (var parameter in config?.SortParameters ?? new List<ParameterData>())
             {
-                item.IsChecked = config?.SortParameters.Contains(item.Item.Value) == true;
+                var item = SortParameters.Find(i => i.Item.Value.Equals(parameter));
+                if (item != null)
+                {
+                    item.IsChecked = true;
+                }
             }
             foreach (var item in NumberingParts)
             {
@@ -140,11 +151,23 @@ namespace FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering.SortMarkConfig
 
         private void Ok()
         {
-            CurrentConfig.SortParameters = SortParameters.Where(i => i.IsChecked).Select(i => i.Item.Value).ToList();
+            CurrentConfig.SortParameters = SortOrder.Select(i => i.Item.Value).ToList();
             CurrentConfig.NumberingParts = NumberingParts.Where(i => i.IsChecked).Select(i => i.Item.Value).ToList();
             CurrentConfig.MarkParameter = MarkParameter;
             _repositoryManager.Save();
             RaiseClose(true);
+        }
+
+        private void KeepSortOrder(CheckableItem<ParameterData> item)
+        {
+            if (!item.IsChecked)
+            {
+                SortOrder.Remove(item);
+            }
+            else if (!SortOrder.Contains(item))
+            {
+                SortOrder.Add(item);
+            }
         }
 
         /// <summary>

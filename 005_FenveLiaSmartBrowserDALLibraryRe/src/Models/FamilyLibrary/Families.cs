@@ -38,7 +38,7 @@ namespace FenveLia.SmartBrowser.Models.FamilyLibrary
         public List<ParameterData> Parameters { get; set; } = new List<ParameterData>();
 
         /// <summary>
-        /// The family the type belongs to; not stored, it is set again when the library is read.
+        /// The family the type belongs to; not stored. Reading a family file and the renumberer set it.
         /// </summary>
         [XmlIgnore]
         public oFamily Family { get; set; }
