@@ -54,6 +54,11 @@ namespace FenveLia.SmartBrowser.Tests
             File.WriteAllText(path, "x");
             ApplicationData.GetFileName(name, true);
             Assert.False(File.Exists(path));
+
+            // A missing folder is created with the folders of the file name, and the file is left to be written.
+            string inFolder = ApplicationData.GetFileNameInFolder("sub\\" + name, Path.Combine(TestFiles.NewFolder(), "new"), ApplicationData.FileExistsAction.None);
+            File.WriteAllText(inFolder, "x");
+            Assert.True(File.Exists(inFolder));
         }
 
         [Fact]

@@ -249,9 +249,8 @@ namespace FenveLia.Utilities.AppDomainUtils
         }
 
         /// <summary>
-        /// Folder is used as given and is not rooted in application data. If Folder is missing, the
-        /// segments of FileName are created as directories under it, so the file name itself
-        /// becomes a folder.
+        /// Folder is used as given and is not rooted in application data. If Folder is missing, it is
+        /// created with the folders that FileName holds before its last segment.
         /// </summary>
         public static string GetFileNameInFolder(string FileName, string Folder, ApplicationData.FileExistsAction fileExistsAction)
         {
@@ -266,11 +265,11 @@ namespace FenveLia.Utilities.AppDomainUtils
 
                 for (int i = 0; i < directories.Length; i++)
                 {
-                    checkDirectoryExits = checkDirectoryExits + "\\" + directories[i];
                     if (!Directory.Exists(checkDirectoryExits))
                     {
                         Directory.CreateDirectory(checkDirectoryExits);
                     }
+                    checkDirectoryExits = checkDirectoryExits + "\\" + directories[i];
                 }
             }
             isolatedPath = isolatedAppData + "\\" + FileName;
@@ -677,8 +676,8 @@ namespace FenveLia.Utilities.AppDomainUtils
         }
 
         /// <summary>
-        /// Same as the overload without the flag, but any exception returns null whatever
-        /// catchExceptions says.
+        /// Same as the overload without the flag, but with catchExceptions any exception returns
+        /// null.
         /// </summary>
         public static object DeserializeXml(Type oSerializationClass, string sFileName, bool catchExceptions)
         {
@@ -696,6 +695,8 @@ namespace FenveLia.Utilities.AppDomainUtils
             }
             catch (Exception)
             {
+                if (!catchExceptions)
+                    throw;
                 return null;
             }
         }

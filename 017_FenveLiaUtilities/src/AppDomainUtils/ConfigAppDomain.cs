@@ -223,9 +223,8 @@ namespace FenveLia.Utilities.AppDomainUtils
             {
                 string helpURL = ConfigAppDomain.GetHelpUrl();
 
-                // GetHelpUrl defaults to an empty string, not null, so OpenLink is still called
-                // when no link is stored.
-                if (helpURL != null)
+                // GetHelpUrl defaults to an empty string when no link is stored.
+                if (!string.IsNullOrEmpty(helpURL))
                 {
                     HttpLinkLauncher.OpenLink(helpURL);
                 }
