@@ -351,7 +351,11 @@ namespace Autodesk.Revit.DB
 
         public string Title => Path.GetFileName(PathName);
 
-        public FamilyManager FamilyManager { get; } = new FamilyManager();
+        private readonly FamilyManager _familyManager = new FamilyManager();
+        private bool _closed;
+
+        // A closed document can no longer be read, as in the host.
+        public FamilyManager FamilyManager => _closed ? throw new InvalidOperationException("The document is closed.") : _familyManager;
 
         public Family OwnerFamily { get; }
 
@@ -370,6 +374,7 @@ namespace Autodesk.Revit.DB
         {
             if (saveModified)
                 Save();
+            _closed = true;
             return true;
         }
 

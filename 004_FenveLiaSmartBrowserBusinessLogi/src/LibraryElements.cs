@@ -252,8 +252,10 @@ namespace FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering
                 // ordered by Source and then by name.
                 parameterDatas = new HashSet<ParameterData>(parameterDatas.OrderBy(x => x.Source).ThenBy(x => x.ParameterName, new AlphanumComparatorFast<string>(false)));
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                ex.WriteToLogFile();
+            }
             return parameterDatas;
         }
 
@@ -263,8 +265,9 @@ namespace FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering
             try
             {
                 // Selection is reduced to distinct type names taken from the rows that own the
-                // selected cells, so several cells in one row count once.
-                List<string> selectedTypes = dataGridView.SelectedCells.Cast<DataGridViewCell>().Select(cell => cell.OwningRow).Select(s => ((oType)(s.Cells[SBGlobalConstants.ColumnName_AGAoType].Value)).Name).Distinct().ToList();
+                // selected cells, so several cells in one row count once. Rows without a type,
+                // such as the new-entry row, are left out.
+                List<string> selectedTypes = dataGridView.SelectedCells.Cast<DataGridViewCell>().Select(cell => cell.OwningRow).Select(s => s.Cells[SBGlobalConstants.ColumnName_AGAoType].Value as oType).Where(t => t != null).Select(t => t.Name).Distinct().ToList();
                 // With zero or one distinct type name selected, every type of the category is
                 // numbered. Otherwise only rows whose type name is among the selected names are
                 // numbered. For example, selecting a single cell numbers the whole category, while
@@ -283,8 +286,10 @@ namespace FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering
                     return oType;
                 }).ToList();
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                ex.WriteToLogFile();
+            }
             return types;
         }
 

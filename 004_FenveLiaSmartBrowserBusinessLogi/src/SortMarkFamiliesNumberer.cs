@@ -343,8 +343,9 @@ namespace FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering
                                     }
 
                                     doc.Save();
-                                    doc.Close(false);
 
+                                    // The catalog is regenerated from the open document, which
+                                    // is closed once it is written.
                                     try
                                     {
                                         bool updateCatalog = false;
@@ -375,9 +376,11 @@ namespace FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering
                                             }
                                         }
                                     }
-                                    catch
+                                    catch (Exception cex)
                                     {
+                                        family.RenumberingMessage = cex.Message;
                                     }
+                                    doc.Close(false);
                                 }
                                 else
                                 {
@@ -732,9 +735,9 @@ namespace FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering
         /// </summary>
         private void ShowReport(string categoryName, ParameterData markParameter, NumberingResult numberingFamiliesResult)
         {
-            // The success dialog is shown only when every type of every family succeeded. A family
-            // with an empty type list counts as successful here.
-            if (numberingFamiliesResult.RenumberedFamilies.All(x => x.RenumberedTypes.All(t => t.Success)))
+            // The success dialog is shown only when no family carries a message of its own (a
+            // missing file, an open or catalog error) and every type of every family succeeded.
+            if (numberingFamiliesResult.RenumberedFamilies.All(x => string.IsNullOrWhiteSpace(x.RenumberingMessage) && x.RenumberedTypes.All(t => t.Success)))
             {
                 _messageDialogService.ShowOkDialog(SmartBrowserMui.GetString("labelSortAndMarkElements"), string.Format(SmartBrowserMui.GetString("messageElementsOfCategoryRenumbered"), numberingFamiliesResult.RenumberedFamilies.Count, categoryName, markParameter.ParameterName));
 
@@ -742,7 +745,7 @@ namespace FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering
             }
             else
             {
-                var invalid = numberingFamiliesResult.RenumberedFamilies.FindAll(x => !x.IsValid());
+                var invalid = numberingFamiliesResult.RenumberedFamilies.FindAll(x => !x.IsValid() || !string.IsNullOrWhiteSpace(x.RenumberingMessage));
 
                 var rows = new List<SimpleReportItemViewModel>();
 
