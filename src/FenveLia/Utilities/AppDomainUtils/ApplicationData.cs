@@ -45,7 +45,7 @@ namespace FenveLia.Utilities.AppDomainUtils
             string appData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
             string productFolder = Resources.ApplicationData_ProductE83;
             string subProductfolder = Resources.ApplicationData_SubProductE83;
-            string productKey = ConfigAppDomain.GetValue("ApplicationData_ProductE83", productFolder); ;
+            string productKey = ConfigAppDomain.GetValue("ApplicationData_ProductE83", productFolder);
             string subProductKey = ConfigAppDomain.GetValue("ApplicationData_SubProductE83", subProductfolder);
             subProductKey = ConfigAppDomain.GetValue("ApplicationData_SubProductE83_HACK", subProductKey);
             string finalSubProductKey = Path.Combine(productKey, subProductKey);
@@ -94,7 +94,7 @@ namespace FenveLia.Utilities.AppDomainUtils
             string appData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
             string productFolder = Resources.ApplicationData_ProductE83;
 
-            string productKey = ConfigAppDomain.GetValue("ApplicationData_ProductE83", productFolder); ;
+            string productKey = ConfigAppDomain.GetValue("ApplicationData_ProductE83", productFolder);
 
             return Path.Combine(appData, productKey);
         }
@@ -113,7 +113,7 @@ namespace FenveLia.Utilities.AppDomainUtils
             string productFolder = Resources.ApplicationData_ProductE83;
             string subProductfolder = Resources.ApplicationData_SubProductE83;
 
-            string productKey = ConfigAppDomain.GetValue("ApplicationData_ProductE83", productFolder); ;
+            string productKey = ConfigAppDomain.GetValue("ApplicationData_ProductE83", productFolder);
             string subProductKey = ConfigAppDomain.GetValue("ApplicationData_SubProductE83", subProductfolder);
 
             // For CLT, OAK or DOCUMENTATION sessions the sub-product comes from the static-folder

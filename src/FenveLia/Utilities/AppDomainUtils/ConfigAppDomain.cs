@@ -16,7 +16,7 @@ namespace FenveLia.Utilities.AppDomainUtils
         public static string SmartDockVendorDomainKey = "SmartDockVendorDomainValue";
         public static string GetComponentLibaryPathToMetricOrImperial()
         {
-            return GetValue("PelreLiaRevitBidExtentionsE83.LibraryPathFull", "").ToString();
+            return GetValue("PelreLiaRevitBidExtentionsE83.LibraryPathFull", "");
         }
 
         public static void SetComponentLibaryPath(string path)
@@ -30,7 +30,7 @@ namespace FenveLia.Utilities.AppDomainUtils
 
         public static string GetComponentLibaryPath()
         {
-            return GetValue("PelreLiaRevitBidExtentionsE83.LibraryPath", "").ToString();
+            return GetValue("PelreLiaRevitBidExtentionsE83.LibraryPath", "");
         }
 
         public static void SetComponentLibaryPathDomain(string path)
@@ -46,7 +46,7 @@ namespace FenveLia.Utilities.AppDomainUtils
         {
             try
             {
-                return GetValue("FenveLia.Domain.LibraryPath", "").ToString();
+                return GetValue("FenveLia.Domain.LibraryPath", "");
             }
             catch { }
             return "";
@@ -56,7 +56,7 @@ namespace FenveLia.Utilities.AppDomainUtils
         {
             try
             {
-                return GetValue("Ac.Domain.DataFolderPath", "").ToString();
+                return GetValue("Ac.Domain.DataFolderPath", "");
             }
             catch { }
             return "";
@@ -179,7 +179,7 @@ namespace FenveLia.Utilities.AppDomainUtils
 
         public static string GetComponentDisplayName()
         {
-            return GetValue("PelreLiaRevitBidExtentionsE83.ComponentDisplayName", "").ToString();
+            return GetValue("PelreLiaRevitBidExtentionsE83.ComponentDisplayName", "");
         }
 
         public static void SetActiveFunction(string value)
@@ -189,12 +189,12 @@ namespace FenveLia.Utilities.AppDomainUtils
 
         public static string GetActiveFunction()
         {
-            return GetValue("PelreLiaRevitBidExtentionsE83.ActiveFunction", "").ToString();
+            return GetValue("PelreLiaRevitBidExtentionsE83.ActiveFunction", "");
         }
 
         public static string GetComponentName()
         {
-            return GetValue("PelreLiaRevitBidExtentionsE83.ComponentName", "tools4revit").ToString();
+            return GetValue("PelreLiaRevitBidExtentionsE83.ComponentName", "tools4revit");
         }
 
         public static void SetDisplayVersion(string displayVersion)
@@ -204,7 +204,7 @@ namespace FenveLia.Utilities.AppDomainUtils
 
         public static string GetDisplayVersion()
         {
-            return GetValue("PelreLiaRevitBidExtentionsE83.DisplayVersion", "").ToString();
+            return GetValue("PelreLiaRevitBidExtentionsE83.DisplayVersion", "");
         }
 
         public static void SetComponentProgramDataForlder(string programDataForlder)
@@ -214,7 +214,7 @@ namespace FenveLia.Utilities.AppDomainUtils
 
         public static string GetComponentProgramDataForlder()
         {
-            return GetValue("PelreLiaRevitBidExtentionsE83.ProgramDataForlder", "").ToString();
+            return GetValue("PelreLiaRevitBidExtentionsE83.ProgramDataForlder", "");
         }
 
         public static void ShowHelp()

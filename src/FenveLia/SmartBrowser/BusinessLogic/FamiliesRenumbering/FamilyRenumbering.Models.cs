@@ -11,11 +11,10 @@ namespace FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering
 
         public bool IsValid()
         {
-            var renumberedTypes = RenumberedTypes;
             // A null list means no types were recorded, so the family is invalid.
-            if (renumberedTypes is null) return false;
+            if (RenumberedTypes is null) return false;
             // An empty list counts as valid, since All returns true when there are no elements.
-            return renumberedTypes.All(x => x.Success);
+            return RenumberedTypes.All(x => x.Success);
         }
 
         public List<TypeNumberingResult> RenumberedTypes { get; set; } = new List<TypeNumberingResult>();

@@ -133,13 +133,13 @@ namespace FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering
 
                         // Only library components whose CategoryID equals the chosen category take
                         // part in parameter collection and renumbering.
-                        var selectedCatgories = lib.Family.FindAll(x => x.CategoryID == selectedCategory.Id);
+                        var selectedCategoryFamilies = lib.Family.FindAll(x => x.CategoryID == selectedCategory.Id);
 
-                        if (!selectedCatgories.IsNullOrEmptyIList())
+                        if (!selectedCategoryFamilies.IsNullOrEmptyIList())
                         {
                             #region Select parameter
 
-                            var parameters = await _libraryParametersProvider.CollectLibraryParameters(selectedCatgories);
+                            var parameters = await _libraryParametersProvider.CollectLibraryParameters(selectedCategoryFamilies);
                             
                             if (!parameters.IsNullOrEmpty())
                             {
@@ -184,7 +184,7 @@ namespace FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering
                                     // not from the filtered target list. Any parameter can
                                     // therefore drive ordering, even one that cannot receive the
                                     // mark.
-                                    var sorParameterDisplays = new List<DisplayModel<NumberingPart<ParameterData>>>(
+                                    var sortParameterDisplays = new List<DisplayModel<NumberingPart<ParameterData>>>(
                                         parameters.Select(x => new DisplayModel<NumberingPart<ParameterData>>(x.ParameterGUID, x.NameSource, new NumberingPart<ParameterData>(x))));
 
 
@@ -192,20 +192,20 @@ namespace FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering
                                     // The calculated sort-mark number is placed first as a
                                     // numbering part flagged true, so it heads the list of sort
                                     // choices.
-                                    sorParameterDisplays.Insert(0, new DisplayModel<NumberingPart<ParameterData>>(sortParameterData.ParameterGUID, sortParameterData.NameSource, new NumberingPart<ParameterData>(sortParameterData, true)));
+                                    sortParameterDisplays.Insert(0, new DisplayModel<NumberingPart<ParameterData>>(sortParameterData.ParameterGUID, sortParameterData.NameSource, new NumberingPart<ParameterData>(sortParameterData, true)));
 
                                     // A fresh aggregator scopes the configuration dialog's events
                                     // to this dialog instead of the application-wide one.
                                     IEventAggregator eventAggregator = new EventAggregator();
 
-                                    RepositoryManager<SBSortMarkConfiguration> sorMarkFamiliesConfigsManager = SBSortMarkConfiguration.ConstructRepositoryManager(selectedBuiltinCategory.ToString(), eventAggregator, selectedParam);
+                                    RepositoryManager<SBSortMarkConfiguration> sortMarkFamiliesConfigsManager = SBSortMarkConfiguration.ConstructRepositoryManager(selectedBuiltinCategory.ToString(), eventAggregator, selectedParam);
 
                                     var sortMarkMainView = new SortMarkMainView(true);
                                     sortMarkMainView.Title = SmartBrowserMui.GetString("labelSortAndMarkElements");
 
                                     var availableFilters = new AvailableTypeFiltersByParameterDataProvider(_docH).Provide(parameters);
 
-                                    var sortMarkMainViewModel = new SortMarkMainViewModel(_docH, sorMarkFamiliesConfigsManager, eventAggregator, selectedCategory, selectedParam, parameterDisplaysTemp, sorParameterDisplays, selectParameterProvider, availableFilters);
+                                    var sortMarkMainViewModel = new SortMarkMainViewModel(_docH, sortMarkFamiliesConfigsManager, eventAggregator, selectedCategory, selectedParam, parameterDisplaysTemp, sortParameterDisplays, selectParameterProvider, availableFilters);
                                     sortMarkMainViewModel.Close += sortMarkMainView.CloseView;
                                     sortMarkMainView.DataContext = sortMarkMainViewModel;
 
@@ -215,7 +215,7 @@ namespace FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering
                                         
                                         if (markingConfig != null)
                                         {
-                                            var calculateMarksResult = _elementRenumberer.RenumberElements(markingConfig, selectedCatgories, availableFilters);
+                                            var calculateMarksResult = _elementRenumberer.RenumberElements(markingConfig, selectedCategoryFamilies, availableFilters);
 
                                             // True only when the renumberer returned a result and
                                             // its MarkedItems list has at least one entry. A null
@@ -225,9 +225,9 @@ namespace FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering
                                             {
                                                 Action action = () =>
                                                 {
-                                                    var wlMarkResult = WriteCalculatedMarks(markingConfig.MarkParameter, calculateMarksResult);
+                                                    var writeMarksResult = WriteCalculatedMarks(markingConfig.MarkParameter, calculateMarksResult);
 
-                                                    result = wlMarkResult.AnyValid();
+                                                    result = writeMarksResult.AnyValid();
 
                                                     if (result)
                                                     {
@@ -235,11 +235,11 @@ namespace FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering
                                                         // written type are re-read into the library.
                                                         // Families where every type failed keep their old
                                                         // library entry.
-                                                        UpdateFamiliesInLibrary(libRepository, lib, wlMarkResult.RenumberedFamilies.FindAll(x => x.RenumberedTypes.Any(t=>t.Success)));
+                                                        UpdateFamiliesInLibrary(libRepository, lib, writeMarksResult.RenumberedFamilies.FindAll(x => x.RenumberedTypes.Any(t=>t.Success)));
                                                         _eventAggregator.GetEvent<ReloadCurrentLibraryChangedEvent>().Publish();
                                                     }
                                                     _progressDialogService.Hide();
-                                                    ShowReport(selectedCategory.Name, markingConfig.MarkParameter, wlMarkResult);
+                                                    ShowReport(selectedCategory.Name, markingConfig.MarkParameter, writeMarksResult);
                                                 };
 
                                                _taskExecutor.Execute(action);
@@ -577,8 +577,8 @@ namespace FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering
                     try
                     {
                         // create default type
-                        FamilyType familytypeIter2 = fm.NewType(defTypeName);
-                        fm.CurrentType = familytypeIter2;
+                        FamilyType defaultType = fm.NewType(defTypeName);
+                        fm.CurrentType = defaultType;
 
                         foreach (var newType in typesWithResult)
                         {
@@ -801,7 +801,7 @@ namespace FenveLia.SmartBrowser.BusinessLogic.FamiliesRenumbering
 
         #region Classes
 
-        public class Re : IRenumber
+        public class Renumberer : IRenumber
         {
             public void Renumber()
             {
